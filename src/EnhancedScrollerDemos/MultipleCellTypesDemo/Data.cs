@@ -1,0 +1,7 @@
+namespace EnhancedScrollerDemos.MultipleCellTypesDemo
+{
+	/// <summary>
+	/// Empty base type, so headers, rows and footers can share one list.
+	/// </summary>
+	public class Data { }
+}
