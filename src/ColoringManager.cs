@@ -418,9 +418,7 @@ public class ColoringManager : MonoBehaviour
    IEnumerator showShareOptions(int id)
     {
        
-        // The scene name is compared in lower case here, while every other check in this class
-        // uses "Coloring", so this branch depends only on GlobalValues.canDraw being true.
-        if (activeScene == "coloring"|| GlobalValues.canDraw== true) 
+        if (activeScene == "Coloring"|| GlobalValues.canDraw== true) 
         {
           
             yield return new WaitForSeconds(2);
