@@ -16,7 +16,6 @@ static class Program
 
     static void Main(string[] args)
     {
-        CultureInfo.DefaultThreadCurrentCulture = CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
         Application.persistentDataPath = Path.GetFullPath(args.Length > 1 ? args[1] : "data");
         Scenes.Register();
         SceneManager.LoadScene(args.Length > 0 ? args[0] : "Home");

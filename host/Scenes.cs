@@ -141,6 +141,9 @@ static class Scenes
         paint.customPatterns = new[] { Blank("dots", 8), Blank("stripes", 8), Blank("waves", 8) };
         paint.crayonTexture = Blank("crayon", 8);
         paint.glitterTexture = Blank("glitter", 8);
+        // The lock is on at the start, as ColoringManager's lockArea is, and the Learning canvas keeps its own brush size.
+        paint.useLockArea = true;
+        paint.brushSize = coloring ? 10 : 15;
         Share share = cm.meshDrawingCanvas.AddComponent<Share>();
         cam.gameObject.AddComponent<CameraController>().drawingCanvas = cm.meshDrawingCanvas;
         cm.secondryCam = new GameObject("SecondCamera").AddComponent<Camera>();
@@ -157,6 +160,7 @@ static class Scenes
         Btn("Clear", top, () => cm.showConfirmationPanel());
         cm.lockAreaImage = Btn("Lock", top, () => cm.controlLockArea()).GetComponent<Image>();
         cm.lockAreaSprite = Sprites("locked", "unlocked");
+        cm.lockAreaImage.sprite = cm.lockAreaSprite[0];
         cm.zoomIcon = Btn("ZoomOn", top, () => cm.enableZoom()).GetComponent<Image>();
         Btn("ZoomOff", top, () => cm.disableZoom());
         Btn("Reset", top, () => cm.resetCamera());
