@@ -7,7 +7,7 @@ using System.Linq;
 
 namespace UnityEngine
 {
-    public enum TextureFormat { RGB24, RGBA32, ARGB32 }
+    public enum TextureFormat { RGBA32, ARGB32 }
 
     public class Texture2D : Object
     {
@@ -79,8 +79,7 @@ namespace UnityEngine
     public class RenderTexture : Object
     {
         public static RenderTexture active;
-        public int width, height;
-        public RenderTexture(int width, int height, int depth) { this.width = width; this.height = height; }
+        public RenderTexture(int width, int height, int depth) { }
     }
 
     public class Camera : Behaviour
