@@ -250,8 +250,9 @@ namespace unitycoder_MobilePaint
         public void updateWorks()
         {
             int image = GlobalValues.user_selected_image;
-            var icon = new Texture2D(2, 2);
-            icon.LoadImage(File.ReadAllBytes(Path.Combine(Application.persistentDataPath, GlobalValues.myIconsDirName, "icon" + image + ".png")));
+            // The canvas is what Save just wrote as the icon, so it is copied rather than read back.
+            var icon = new Texture2D(tex.width, tex.height);
+            icon.SetPixels(tex.GetPixels());
             Sprite sprite = Sprite.Create(icon, new Rect(0, 0, icon.width, icon.height), new Vector2(0.5f, 0.5f));
             sprite.name = image.ToString();
             GlobalValues.loaded_sprites[image] = sprite;
