@@ -503,6 +503,8 @@ public class ColoringManager : MonoBehaviour
         {
             latestShare.ShareScreenshotWithText(downloadMe);
         }
+        // Both calls above have encoded the pixels already.
+        Destroy(downloadMe);
         secondryCam.gameObject.SetActive(false);
     }
     private Texture2D getWhiteTexture(Texture2D shareMe)
@@ -647,6 +649,12 @@ public class ColoringManager : MonoBehaviour
     }
     public void toggleFloodFillTypesMenu()
     {
+        // A tap while the menu is still opening or closing is ignored, as the other animation
+        // would run against it and the arrow would no longer match the menu.
+        if (FloodFillTypesMenu.transform.localScale.y > 0 && FloodFillTypesMenu.transform.localScale.y < 1)
+        {
+            return;
+        }
         if (FloodFillTypesMenu.transform.localScale.y == 0)
         {
             StartCoroutine(AnimatePanelOpen());
@@ -833,9 +841,8 @@ public class ColoringManager : MonoBehaviour
     {
         RectTransform rt = back_Panel_Button.GetComponent<RectTransform>();
         RectTransform top = topIconList.GetComponent<RectTransform>();
-        // This sets the anchored x from the world position x, and it moves the back button and the
-        // top bar down to make room for the banner.
-        rt.anchoredPosition = new Vector2(rt.position.x, -125);
+        // Moves the back button and the top bar down to make room for the banner.
+        rt.anchoredPosition = new Vector2(rt.anchoredPosition.x, -125);
         top.offsetMax = new Vector2(top.offsetMax.x, -100);
         top.sizeDelta = new Vector2(top.sizeDelta.x, 80);
         topImg.sizeDelta = new Vector2(topImg.sizeDelta.x, 180);

@@ -80,11 +80,12 @@ public class Share : MonoBehaviour {
 		screenshot.Apply();
 
 		Save_Screenshot (screenshot);
+		Destroy (screenshot);
 	}
 	void Save_Screenshot(Texture2D screenshot)
 	{
 		// A timestamp in the name keeps each saved screenshot from replacing the last one.
-		string screenShotPath = Application.persistentDataPath + "/"+ System.DateTime.Now.ToString("dd-MM-yyyy_HH:mm:ss") + "_" + ScreenshotName;
+		string screenShotPath = Application.persistentDataPath + "/"+ System.DateTime.Now.ToString("dd-MM-yyyy_HH-mm-ss") + "_" + ScreenshotName;
 
 		File.WriteAllBytes(screenShotPath, screenshot.EncodeToPNG());
 		StartCoroutine(DelayedShare_Image(screenShotPath));

@@ -306,7 +306,7 @@ public class selectionManager : MonoBehaviour {
 	private void adjustUI()
 	{
 		// Moves the back button and the scroller top down to make room for the banner.
-		backBtn.anchoredPosition = new Vector3 (backBtn.position.x, -125);
+		backBtn.anchoredPosition = new Vector3 (backBtn.anchoredPosition.x, -125);
 		scroller.offsetMax = new Vector2 (scroller.offsetMax.x, -120);
 	}
 

@@ -1,4 +1,7 @@
 using System.Text.RegularExpressions;
+using EnhancedScrollerDemos.SuperSimpleDemo;
+using EnhancedUI.EnhancedScroller;
+using UnityEngine;
 using static Game;
 
 // The rules under the jobs: the gallery's slots, the selection's choices, the works cache and the
@@ -20,6 +23,15 @@ public class RuleTests
         output = Run(data, "Home", "tap Canvas/MyWorks\nwait 3.5\nscroll -10\nlist");
         Assert.Contains("Canvas/Scroller/Cell 4/6\nCanvas/Back", output);
         Assert.DoesNotContain("Cell 5", output);
+
+        // The picture count is fixed in the game, so a count that leaves a half row is set here: 4
+        // pictures take slot 0 for the ad and slots 1 to 4, which is 3 rows.
+        new GameObject("Ads").AddComponent<CustomAds>();
+        var gallery = new GameObject("Gallery").AddComponent<SimpleDemo>();
+        gallery.scroller = new GameObject("Scroller").AddComponent<EnhancedScroller>();
+        Engine.Frame(Vector3.zero, false, 0);
+        GlobalValues.floral_Images_Count = 4;
+        Assert.Equal(3, gallery.GetNumberOfCells(gallery.scroller));
     }
 
     [Fact]

@@ -122,10 +122,9 @@ namespace EnhancedScrollerDemos.SuperSimpleDemo
                 // works: ceil(11 / 5) = 3 ads, so (11 + 3 + 1) / 2 = 7 rows.
                 return ((GlobalValues.myWorksIcons.Count + Mathf.CeilToInt(GlobalValues.myWorksIcons.Count / ((float)ads_script.adOffset - 1))) + 1) / 2;
             }
-			// Same count, but integer division floors the ad count: with adOffset 6, 11 images
-			// give 11 / 5 = 2 ads and (11 + 2 + 1) / 2 = 7 rows. adOffset must be at least 2, or
-			// this divides by zero.
-			return ((GlobalValues.floral_Images_Count + (GlobalValues.floral_Images_Count / (ads_script.adOffset-1)))+1)/2;
+			// Same count for the pictures: with adOffset 6, 4 images give ceil(4 / 5) = 1 ad and
+			// (4 + 1 + 1) / 2 = 3 rows. adOffset must be at least 2, or this divides by zero.
+			return ((GlobalValues.floral_Images_Count + Mathf.CeilToInt(GlobalValues.floral_Images_Count / ((float)ads_script.adOffset - 1))) + 1) / 2;
 		}
 
 		/// <summary>
