@@ -110,14 +110,14 @@ public class ColoringManager : MonoBehaviour
                 colors.GetChild(i).gameObject.GetComponent<Image>().color = temp;
             }
         }
-        GameObject brush = (brushes.GetChild(brushIdentifier)).gameObject;
+        GameObject brush = brushes.GetChild(brushIdentifier).gameObject;
         Vector2 temp4 = brush.GetComponent<RectTransform>().offsetMax;
         // A selected brush is raised by 30 and scaled to 1.2; resetPerviousBrush undoes both only
         // when the scale is not 1, so the two changes always have to be made together.
         brush.GetComponent<RectTransform>().offsetMax =new Vector2( temp4.x,temp4.y+30);
         brush.transform.localScale =Vector3.one*1.2f;
         selectDrawMode();
-        GameObject cc = (colors.GetChild(colorIdentifier)).gameObject;
+        GameObject cc = colors.GetChild(colorIdentifier).gameObject;
         cc.transform.localScale = Vector3.one * 0.75f;
         ColorPalleteColor.color = mobilePaint.paintColor = cc.GetComponent<Image>().color;
 
@@ -137,7 +137,7 @@ public class ColoringManager : MonoBehaviour
     }
     public void resetPerviousBrush()
     {
-        GameObject brush = (brushes.GetChild(brushIdentifier)).gameObject;
+        GameObject brush = brushes.GetChild(brushIdentifier).gameObject;
         // The scale check keeps the 30 unit offset from being removed twice when the brush has
         // already been reset, for example after enableZoom.
         if (brush.transform.localScale != Vector3.one)

@@ -28,10 +28,8 @@ public class images_Loader : MonoBehaviour
     {
         for (int in_f = 0; in_f < GlobalValues.floral_Images_Count; in_f++)
         {
-            {
-                // Resource names start at 1, so slot 0 holds "Small/1".
-                GlobalValues.default_sprites[in_f] = Resources.Load("Small/" + (in_f + 1), typeof(Sprite)) as Sprite;
-            }
+            // Resource names start at 1, so slot 0 holds "Small/1".
+            GlobalValues.default_sprites[in_f] = Resources.Load("Small/" + (in_f + 1), typeof(Sprite)) as Sprite;
         }
     }
 
@@ -74,7 +72,7 @@ public class images_Loader : MonoBehaviour
             byte[] bytes = File.ReadAllBytes(filepath);
             if (bytes.Length > 0)
             {
-                Texture2D texture = new Texture2D((int)250, (int)250, TextureFormat.RGBA32, false);
+                Texture2D texture = new Texture2D(250, 250, TextureFormat.RGBA32, false);
                 // LoadImage resizes the texture to the image's own size, replacing the 250x250
                 // size.
                 texture.LoadImage(bytes);

@@ -70,9 +70,9 @@ public class selectionManager : MonoBehaviour {
 		}
 
 		// Takes the first instance found, so the scene should hold only one demo and one scroller.
-		_myDemo = FindObjectOfType<EnhancedScrollerDemos.SuperSimpleDemo.SimpleDemo>() as EnhancedScrollerDemos.SuperSimpleDemo.SimpleDemo;
+		_myDemo = FindObjectOfType<EnhancedScrollerDemos.SuperSimpleDemo.SimpleDemo>();
 
-		_myScroller = FindObjectOfType<EnhancedUI.EnhancedScroller.EnhancedScroller>() as EnhancedUI.EnhancedScroller.EnhancedScroller;
+		_myScroller = FindObjectOfType<EnhancedUI.EnhancedScroller.EnhancedScroller>();
 		//if it is first run that means intro is playing
 		//add lil delay before loading drawing list to make sure scroller works
 		if(GlobalValues.firstRun)

@@ -21,7 +21,7 @@ public class worksLoader : MonoBehaviour {
 	{
 		Debug.Log ("Works Loader");
 
-		sl_manager = FindObjectOfType<selectionManager>() as selectionManager;
+		sl_manager = FindObjectOfType<selectionManager>();
 
 		sl_manager.nothingHere.SetActive(false);
 
