@@ -34,10 +34,7 @@ public class Share : MonoBehaviour {
 		else
 		{
 			// Send file encoded as PNG to the screenshot path
-			byte[] dataToSave = texture.EncodeToPNG();
 			File.WriteAllBytes(screenShotPath, texture.EncodeToPNG());
-
-			File.WriteAllBytes(screenShotPath, dataToSave);
 		}
 
 		// Start the delay before sharing
@@ -93,9 +90,7 @@ public class Share : MonoBehaviour {
 
 	public void Clear_SavedScreenShots()
 	{
-		string screenShots_dirctory = Application.persistentDataPath;
-
-		DirectoryInfo dir = new DirectoryInfo(screenShots_dirctory);
+		DirectoryInfo dir = new DirectoryInfo(Application.persistentDataPath);
 		// Only files directly in persistentDataPath are matched. The works subfolders are left
 		// alone.
 		FileInfo[] info = dir.GetFiles("*.png");

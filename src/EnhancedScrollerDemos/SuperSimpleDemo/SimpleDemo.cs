@@ -87,7 +87,6 @@ namespace EnhancedScrollerDemos.SuperSimpleDemo
         /// </summary>
         int tempIndex;
         int adIndex;
-        Color tempColor;
         int newindex;
 		#endregion
 
