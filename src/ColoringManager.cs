@@ -10,7 +10,7 @@ using UnityEngine.EventSystems;
 public class ColoringManager : MonoBehaviour
 {
     bool previousCameraStatus,canResetCamera=true;
-    int stickerIdentifer, patternIdentifer;
+    int stickerIdentifier, patternIdentifier;
     public int brushIdentifier;
     public RectTransform topImg;
     public Transform brushes,colors,stickers,patterns;
@@ -36,7 +36,7 @@ public class ColoringManager : MonoBehaviour
     Share latestShare;
     float learnCameraYpos = -150f;
     learnHandler learningHandler;
-    int zoomer = 500;
+    int defaultZoom = 500;
     public int colorIdentifier=1;
     // Start is called before the first frame update
     void Start()
@@ -54,7 +54,7 @@ public class ColoringManager : MonoBehaviour
         {
             // The coloring scene resets to an orthographic size of 1000, while other scenes use
             // 500.
-            zoomer = 1000;
+            defaultZoom = 1000;
             mobilePaint.ReadCrayonPattern();
         }
         // The loading panel is hidden after one second.
@@ -89,7 +89,7 @@ public class ColoringManager : MonoBehaviour
     {
         loadingPanel.SetActive(false);
     }
-    private void ScreenshotManager_OnScreenshotSaved(string obj)
+    private void onSavedToGallery(string obj)
     {
         share_Download.transform.GetChild(1).GetComponent<Button>().interactable = true;
         Toast.current.Show("Saved to Gallery ", 1.5f);
@@ -111,10 +111,10 @@ public class ColoringManager : MonoBehaviour
             }
         }
         GameObject brush = brushes.GetChild(brushIdentifier).gameObject;
-        Vector2 temp4 = brush.GetComponent<RectTransform>().offsetMax;
+        Vector2 offset = brush.GetComponent<RectTransform>().offsetMax;
         // A selected brush is raised by 30 and scaled to 1.2; resetPerviousBrush undoes both only
         // when the scale is not 1, so the two changes always have to be made together.
-        brush.GetComponent<RectTransform>().offsetMax =new Vector2( temp4.x,temp4.y+30);
+        brush.GetComponent<RectTransform>().offsetMax =new Vector2( offset.x,offset.y+30);
         brush.transform.localScale =Vector3.one*1.2f;
         selectDrawMode();
         GameObject cc = colors.GetChild(colorIdentifier).gameObject;
@@ -123,10 +123,10 @@ public class ColoringManager : MonoBehaviour
 
         if (stickers != null && patterns != null)
         {
-            stickers.GetChild(stickerIdentifer).localScale = Vector3.one * 0.75f;
-            patterns.GetChild(patternIdentifer).localScale = Vector3.one * 0.75f;
-            mobilePaint.selectedBrush = stickerIdentifer;
-            mobilePaint.selectedPattern = patternIdentifer;
+            stickers.GetChild(stickerIdentifier).localScale = Vector3.one * 0.75f;
+            patterns.GetChild(patternIdentifier).localScale = Vector3.one * 0.75f;
+            mobilePaint.selectedBrush = stickerIdentifier;
+            mobilePaint.selectedPattern = patternIdentifier;
         }
 
     }
@@ -273,13 +273,13 @@ public class ColoringManager : MonoBehaviour
     }
     public void colorSelection()
     {
-        GameObject temp= EventSystem.current.currentSelectedGameObject;
-        int pervColorIdentifier = colorIdentifier;
-        colorIdentifier = temp.transform.GetSiblingIndex();
+        GameObject swatch= EventSystem.current.currentSelectedGameObject;
+        int previousColorIdentifier = colorIdentifier;
+        colorIdentifier = swatch.transform.GetSiblingIndex();
 
         // A swatch that is already scaled to 0.75 is the selected one, so tapping it a second time
         // opens the palette editor instead of selecting it again.
-        if (temp.transform.localScale == Vector3.one*0.75f)
+        if (swatch.transform.localScale == Vector3.one*0.75f)
         {
           //open panal & change color
           if(colorIdentifier!=0)
@@ -289,16 +289,16 @@ public class ColoringManager : MonoBehaviour
         }
         else
         {
-            colors.GetChild(pervColorIdentifier).localScale = Vector3.one;
+            colors.GetChild(previousColorIdentifier).localScale = Vector3.one;
            
-            temp.transform.localScale = Vector3.one * 0.75f;
+            swatch.transform.localScale = Vector3.one * 0.75f;
             if (PlayerPrefs.GetInt("color_tutorial") == 0 && colorIdentifier !=0)
             {
-                showColorSelectionTutorail();
+                showColorSelectionTutorial();
             }
         }
         if (colorIdentifier != 0)
-            ColorPalleteColor.color = temp.GetComponent<Image>().color;
+            ColorPalleteColor.color = swatch.GetComponent<Image>().color;
         if (brushIdentifier != 6)
         {
             // Child 0 of colors is not an editable colour: selecting it paints with child 1's
@@ -309,7 +309,7 @@ public class ColoringManager : MonoBehaviour
             }
             else
             {
-                mobilePaint.paintColor = temp.GetComponent<Image>().color;
+                mobilePaint.paintColor = swatch.GetComponent<Image>().color;
             }
         }
 
@@ -324,21 +324,21 @@ public class ColoringManager : MonoBehaviour
     }
     public void stickerSelection()
     {
-        stickers.GetChild(stickerIdentifer).localScale = Vector3.one;
+        stickers.GetChild(stickerIdentifier).localScale = Vector3.one;
         GameObject stick = EventSystem.current.currentSelectedGameObject;
         stick.transform.localScale = Vector3.one * 0.75f;
-        stickerIdentifer = stick.transform.GetSiblingIndex();
-        mobilePaint.selectedBrush = stickerIdentifer;
+        stickerIdentifier = stick.transform.GetSiblingIndex();
+        mobilePaint.selectedBrush = stickerIdentifier;
         mobilePaint.ReadCurrentCustomBrush();
     }
     public void patternSelection()
     {
-        patterns.GetChild(patternIdentifer).localScale = Vector3.one;
+        patterns.GetChild(patternIdentifier).localScale = Vector3.one;
         GameObject pat = EventSystem.current.currentSelectedGameObject;
         pat.transform.localScale = Vector3.one * 0.75f;
 
-        patternIdentifer = pat.transform.GetSiblingIndex();
-        mobilePaint.selectedPattern = patternIdentifer;
+        patternIdentifier = pat.transform.GetSiblingIndex();
+        mobilePaint.selectedPattern = patternIdentifier;
         mobilePaint.ReadCurrentCustomPattern();
 
     }
@@ -497,7 +497,7 @@ public class ColoringManager : MonoBehaviour
         // switched off again in both cases once the pixels are copied.
         if (status == 0)
         {
-            Debug.Log("Permission result: " + NativeGallery.SaveImageToGallery(downloadMe, "Glow Princess", "img_" + System.DateTime.Now.ToString("yyyy-MM-dd_HH-mm-ss") + ".png", ScreenshotManager_OnScreenshotSaved));
+            Debug.Log("Permission result: " + NativeGallery.SaveImageToGallery(downloadMe, "Glow Princess", "img_" + System.DateTime.Now.ToString("yyyy-MM-dd_HH-mm-ss") + ".png", onSavedToGallery));
         }
         else
         {
@@ -562,7 +562,7 @@ public class ColoringManager : MonoBehaviour
         Ads_Script.current.ShowFullScreenAd();
         SceneManager.LoadSceneAsync("Selection");
     }
-    public void saveNow(int identifer)
+    public void saveNow(int identifier)
     {
         openPanelAction();
         saveWorrks.SetActive(false);
@@ -591,7 +591,7 @@ public class ColoringManager : MonoBehaviour
         // two seconds or until drawing is allowed again, so the works list is refreshed before the
         // saving panel closes.
         StartCoroutine(updateMyWorks());
-        StartCoroutine(showShareOptions(identifer));
+        StartCoroutine(showShareOptions(identifier));
     }
     IEnumerator updateMyWorks()
     {
@@ -606,7 +606,7 @@ public class ColoringManager : MonoBehaviour
         // tween does nothing.
         if (canResetCamera == true)
         {
-            CameraController tim = FindObjectOfType<CameraController>();
+            CameraController cameraController = FindObjectOfType<CameraController>();
             canResetCamera = false;
             iTween.MoveTo(meshDrawingCanvas, new Vector3(0,0,0), 1);
             if (activeScene == "Learning")
@@ -615,11 +615,11 @@ public class ColoringManager : MonoBehaviour
             }
             // The tween calls changeOrthographicSize by name on every update and
             // yesYoucanResetCamera when it completes, so renaming either method breaks the reset.
-            iTween.ValueTo(gameObject, iTween.Hash("from", Camera.main.orthographicSize, "to", zoomer, "onupdate", "changeOrthographicSize", "onupdatetarget", gameObject, "time", 0.6, "easetype", iTween.EaseType.linear, "oncomplete", "yesYoucanResetCamera"));
+            iTween.ValueTo(gameObject, iTween.Hash("from", Camera.main.orthographicSize, "to", defaultZoom, "onupdate", "changeOrthographicSize", "onupdatetarget", gameObject, "time", 0.6, "easetype", iTween.EaseType.linear, "oncomplete", "yesYoucanResetCamera"));
             // The CameraController targets are set to the same zoom and a zero pan, so its own
             // lerp settles on the reset view instead of pulling the camera back.
-            tim.lerpZoom=zoomer;
-            tim.lerpPan=Vector3.zero;
+            cameraController.lerpZoom=defaultZoom;
+            cameraController.lerpPan=Vector3.zero;
         }
     }
     public void changeOrthographicSize(float size)
@@ -799,7 +799,7 @@ public class ColoringManager : MonoBehaviour
         if(GlobalValues.canMove==false)
             mobilePaint.enableTouch = true;//if zoom enable then color coloring we still can paint
     }
-    private void showColorSelectionTutorail()
+    private void showColorSelectionTutorial()
     {
         openPanelAction();
         colorTutorial.SetActive(true);
@@ -852,7 +852,7 @@ public class ColoringManager : MonoBehaviour
         }
         // The camera is repositioned only when it is at the default zoom, so a view the user has
         // zoomed is left alone.
-        if (Camera.main.orthographicSize == zoomer)
+        if (Camera.main.orthographicSize == defaultZoom)
         {
             Camera.main.transform.position = new Vector3(0, learnCameraYpos, -10);
         }

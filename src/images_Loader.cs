@@ -26,10 +26,10 @@ public class images_Loader : MonoBehaviour
 
     void load_images_from_resources()
     {
-        for (int in_f = 0; in_f < GlobalValues.floral_Images_Count; in_f++)
+        for (int i = 0; i < GlobalValues.floral_Images_Count; i++)
         {
             // Resource names start at 1, so slot 0 holds "Small/1".
-            GlobalValues.default_sprites[in_f] = Resources.Load("Small/" + (in_f + 1), typeof(Sprite)) as Sprite;
+            GlobalValues.default_sprites[i] = Resources.Load("Small/" + (i + 1), typeof(Sprite)) as Sprite;
         }
     }
 

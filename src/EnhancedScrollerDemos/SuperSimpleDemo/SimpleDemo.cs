@@ -85,9 +85,9 @@ namespace EnhancedScrollerDemos.SuperSimpleDemo
         /// Scratch values, overwritten on every GetCellView call; they carry nothing from one cell
         /// to the next.
         /// </summary>
-        int tempIndex;
+        int leftSlot;
         int adIndex;
-        int newindex;
+        int imageIndex;
 		#endregion
 
 		#region UI Button Handlers
@@ -155,11 +155,11 @@ namespace EnhancedScrollerDemos.SuperSimpleDemo
             CellView cellView = scroller.GetCellView(cellViewPrefab) as CellView;
 			cellView.name = "Cell " + dataIndex.ToString();
 
-            // Slot index of the left tile; the right tile is slot tempIndex + 1. Only the left
+            // Slot index of the left tile; the right tile is the slot after it. Only the left
             // slot is tested, so ads appear only in the left column, at even slots that are
             // multiples of adOffset.
-            tempIndex = cellIndex*2;
-            if (tempIndex%ads_script.adOffset == 0)
+            leftSlot = cellIndex*2;
+            if (leftSlot%ads_script.adOffset == 0)
             {
                 setAppData(cellView, cellIndex);
             }
@@ -207,18 +207,18 @@ namespace EnhancedScrollerDemos.SuperSimpleDemo
             // Image index = slot minus the ad slots at or before it (multiples of adOffset,
             // counting 0). With adOffset 6: slot 1 gives 1 - 1 = 0, slot 5 gives 4, and slot 7
             // gives 7 - 2 = 5.
-            newindex = index + ((index / ads_script.adOffset + 1) * -1);
+            imageIndex = index + ((index / ads_script.adOffset + 1) * -1);
 
-            cell.cell2.name = newindex + string.Empty;
+            cell.cell2.name = imageIndex + string.Empty;
             
             cell.cell2.tag = "NormalCell";
             cell.cell2.GetComponent<Button>().onClick.RemoveAllListeners();
             if (GlobalValues.user_selection_interest == 2)
             {
                 // The last row may be only half full; a tile past the end of the list is hidden.
-                if (newindex < GlobalValues.myWorksIcons.Count)
+                if (imageIndex < GlobalValues.myWorksIcons.Count)
                 {
-                    cell.cell2.transform.GetChild(1).gameObject.GetComponent<Image>().sprite = GlobalValues.myWorksIcons[newindex];
+                    cell.cell2.transform.GetChild(1).gameObject.GetComponent<Image>().sprite = GlobalValues.myWorksIcons[imageIndex];
                     cell.cell2.GetComponent<Button>().onClick.AddListener(() => { selectionManager.instance.onWorksClick(); });
                     cell.cell2.SetActive(true);
                 }
@@ -229,14 +229,14 @@ namespace EnhancedScrollerDemos.SuperSimpleDemo
             }
             else
             {
-                if (newindex < GlobalValues.floral_Images_Count)
+                if (imageIndex < GlobalValues.floral_Images_Count)
                 {
 
-                    cell.cell2.transform.GetChild(1).gameObject.GetComponent<Image>().sprite = GlobalValues.default_sprites[newindex];
+                    cell.cell2.transform.GetChild(1).gameObject.GetComponent<Image>().sprite = GlobalValues.default_sprites[imageIndex];
                     // With no loaded sprite, child 1 keeps the default sprite and children 2 and 3
                     // are hidden. With one, child 1 shows the loaded sprite and child 3 shows the
                     // default.
-                    if (GlobalValues.loaded_sprites[newindex] == null)
+                    if (GlobalValues.loaded_sprites[imageIndex] == null)
                     {
                         cell.cell2.transform.GetChild(2).gameObject.SetActive(false);
                         cell.cell2.transform.GetChild(3).gameObject.SetActive(false);
@@ -245,8 +245,8 @@ namespace EnhancedScrollerDemos.SuperSimpleDemo
                     {
                         cell.cell2.transform.GetChild(2).gameObject.SetActive(true);
                         cell.cell2.transform.GetChild(3).gameObject.SetActive(true);
-                        cell.cell2.transform.GetChild(1).gameObject.GetComponent<Image>().sprite = GlobalValues.loaded_sprites[newindex];
-                        cell.cell2.transform.GetChild(3).gameObject.GetComponent<Image>().sprite = GlobalValues.default_sprites[newindex];
+                        cell.cell2.transform.GetChild(1).gameObject.GetComponent<Image>().sprite = GlobalValues.loaded_sprites[imageIndex];
+                        cell.cell2.transform.GetChild(3).gameObject.GetComponent<Image>().sprite = GlobalValues.default_sprites[imageIndex];
                     }
                     cell.cell2.GetComponent<Button>().onClick.AddListener(() => { selectionManager.instance.onButtonClick(); });
                     cell.cell2.SetActive(true);
@@ -268,17 +268,17 @@ namespace EnhancedScrollerDemos.SuperSimpleDemo
 
             // Same slot-to-image mapping as in setAppData; with adOffset 6, slot 2 gives 2 - 1 =
             // 1.
-            newindex = index + ((index / ads_script.adOffset + 1) * -1);
+            imageIndex = index + ((index / ads_script.adOffset + 1) * -1);
             
-            cell.cell1.name =newindex+ string.Empty;
+            cell.cell1.name =imageIndex+ string.Empty;
             cell.cell1.tag = "NormalCell";
             cell.cell1.GetComponent<Button>().onClick.RemoveAllListeners();
             if (GlobalValues.user_selection_interest == 2)
             {
 
-                if (newindex < GlobalValues.myWorksIcons.Count)
+                if (imageIndex < GlobalValues.myWorksIcons.Count)
                 {
-                    cell.cell1.transform.GetChild(1).gameObject.GetComponent<Image>().sprite = GlobalValues.myWorksIcons[newindex];
+                    cell.cell1.transform.GetChild(1).gameObject.GetComponent<Image>().sprite = GlobalValues.myWorksIcons[imageIndex];
                     cell.cell1.GetComponent<Button>().onClick.AddListener(() => { selectionManager.instance.onWorksClick(); });
                     cell.cell1.SetActive(true);
                 }
@@ -293,11 +293,11 @@ namespace EnhancedScrollerDemos.SuperSimpleDemo
             }
             else
             {
-                if (newindex < GlobalValues.floral_Images_Count)
+                if (imageIndex < GlobalValues.floral_Images_Count)
                 {
 
-                    cell.cell1.transform.GetChild(1).gameObject.GetComponent<Image>().sprite = GlobalValues.default_sprites[newindex];
-                    if (GlobalValues.loaded_sprites[newindex] == null)
+                    cell.cell1.transform.GetChild(1).gameObject.GetComponent<Image>().sprite = GlobalValues.default_sprites[imageIndex];
+                    if (GlobalValues.loaded_sprites[imageIndex] == null)
                     {
                         cell.cell1.transform.GetChild(2).gameObject.SetActive(false);
                         cell.cell1.transform.GetChild(3).gameObject.SetActive(false);
@@ -306,8 +306,8 @@ namespace EnhancedScrollerDemos.SuperSimpleDemo
                     {
                         cell.cell1.transform.GetChild(2).gameObject.SetActive(true);
                         cell.cell1.transform.GetChild(3).gameObject.SetActive(true);
-                        cell.cell1.transform.GetChild(1).gameObject.GetComponent<Image>().sprite = GlobalValues.loaded_sprites[newindex];
-                        cell.cell1.transform.GetChild(3).gameObject.GetComponent<Image>().sprite = GlobalValues.default_sprites[newindex];
+                        cell.cell1.transform.GetChild(1).gameObject.GetComponent<Image>().sprite = GlobalValues.loaded_sprites[imageIndex];
+                        cell.cell1.transform.GetChild(3).gameObject.GetComponent<Image>().sprite = GlobalValues.default_sprites[imageIndex];
                     }
                     cell.cell1.GetComponent<Button>().onClick.AddListener(() => { selectionManager.instance.onButtonClick(); });
                     cell.cell1.SetActive(true);
@@ -324,9 +324,9 @@ namespace EnhancedScrollerDemos.SuperSimpleDemo
             // the image mapping.
             index = index + 1;
 
-            newindex = index + ((index / ads_script.adOffset + 1) * -1);
+            imageIndex = index + ((index / ads_script.adOffset + 1) * -1);
 
-            cell.cell2.name = newindex + string.Empty;
+            cell.cell2.name = imageIndex + string.Empty;
 
 
             cell.cell2.tag = "NormalCell";
@@ -334,9 +334,9 @@ namespace EnhancedScrollerDemos.SuperSimpleDemo
             if (GlobalValues.user_selection_interest == 2)
             {
 
-                if (newindex < GlobalValues.myWorksIcons.Count)
+                if (imageIndex < GlobalValues.myWorksIcons.Count)
                 {
-                    cell.cell2.transform.GetChild(1).gameObject.GetComponent<Image>().sprite = GlobalValues.myWorksIcons[newindex];
+                    cell.cell2.transform.GetChild(1).gameObject.GetComponent<Image>().sprite = GlobalValues.myWorksIcons[imageIndex];
                     cell.cell2.GetComponent<Button>().onClick.AddListener(() => { selectionManager.instance.onWorksClick(); });
                     cell.cell2.SetActive(true);
                 }
@@ -347,11 +347,11 @@ namespace EnhancedScrollerDemos.SuperSimpleDemo
             }
             else
             {
-                if (newindex < GlobalValues.floral_Images_Count)
+                if (imageIndex < GlobalValues.floral_Images_Count)
                 {
 
-                     cell.cell2.transform.GetChild(1).gameObject.GetComponent<Image>().sprite = GlobalValues.default_sprites[newindex];
-                    if (GlobalValues.loaded_sprites[newindex] == null)
+                     cell.cell2.transform.GetChild(1).gameObject.GetComponent<Image>().sprite = GlobalValues.default_sprites[imageIndex];
+                    if (GlobalValues.loaded_sprites[imageIndex] == null)
                     {
                         cell.cell2.transform.GetChild(2).gameObject.SetActive(false);
                         cell.cell2.transform.GetChild(3).gameObject.SetActive(false);
@@ -360,8 +360,8 @@ namespace EnhancedScrollerDemos.SuperSimpleDemo
                     {
                         cell.cell2.transform.GetChild(2).gameObject.SetActive(true);
                         cell.cell2.transform.GetChild(3).gameObject.SetActive(true);
-                       cell.cell2.transform.GetChild(1).gameObject.GetComponent<Image>().sprite = GlobalValues.loaded_sprites[newindex];
-                        cell.cell2.transform.GetChild(3).gameObject.GetComponent<Image>().sprite = GlobalValues.default_sprites[newindex];
+                       cell.cell2.transform.GetChild(1).gameObject.GetComponent<Image>().sprite = GlobalValues.loaded_sprites[imageIndex];
+                        cell.cell2.transform.GetChild(3).gameObject.GetComponent<Image>().sprite = GlobalValues.default_sprites[imageIndex];
                     }
                     cell.cell2.GetComponent<Button>().onClick.AddListener(() => { selectionManager.instance.onButtonClick(); });
                     cell.cell2.SetActive(true);
